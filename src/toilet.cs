@@ -352,10 +352,10 @@ public class toilet : MonoBehaviour {
 								comment_text = "Вроде бы не плохо. Давайте попробуем поиграться с цветом. Коснитесь экрана в момент когда цвет туалета совпадет с цветом трубы.";
 							} else {
 								time -= Time.deltaTime;
-								// time falls from 0, and (int) truncates toward zero before %. For
+								// time falls from 0, and (int) truncates toward zero. For
 								// example, time = -12.7 gives 30 + (-12) = 18 seconds left.
 								// add_sec holds the seconds earned or lost.
-								second = add_sec + (int)time % 60;
+								second = add_sec + (int)time;
 								anim_face.SetInteger ("time", second);
 								if (second < 0) {
 									second = 0;
@@ -458,7 +458,7 @@ public class toilet : MonoBehaviour {
 								comment_text = "Попробуем изменить размер. Что бы выбрать правильный коснитесь экрана в момент когда рамка выделения туалета совпадет с новой рамкой.";
 							} else {
 								time -= Time.deltaTime;
-								second = add_sec + (int)time % 60;
+								second = add_sec + (int)time;
 								anim_face.SetInteger ("time", second);
 								timer.text = second.ToString ();
 								if (second < 0) {
@@ -499,7 +499,7 @@ public class toilet : MonoBehaviour {
 							// toilet moves.
 							if (move) {
 								time -= Time.deltaTime;
-								second = add_sec + (int)time % 60;
+								second = add_sec + (int)time;
 								anim_face.SetInteger ("time", second);
 								if (second < 0) {
 									second = 0;
@@ -682,7 +682,7 @@ public class toilet : MonoBehaviour {
 		} else {
 			add_sec = add_sec + 3;
 		}
-		second = add_sec + (int)time % 60;
+		second = add_sec + (int)time;
 		anim_face.SetInteger ("time", second);
 		timer.text = second.ToString();
 		Invoke ("Time1", 1);
@@ -727,7 +727,7 @@ public class toilet : MonoBehaviour {
 		} else {
 			add_sec = add_sec - time_minus_big;
 		}
-		second = add_sec + (int)time % 60;
+		second = add_sec + (int)time;
 		anim_face.SetInteger ("time", second);
 		timer.text = second.ToString ();
 		Invoke ("Time1", 1);
