@@ -112,10 +112,9 @@ public class Player {
 			if (game.end_screen.activeSelf) {
 				lines.Add ("end: " + game.end_score_txt.text + " | " + game.prof.text + " | " + game.prof_button.text);
 			}
-			foreach (AudioClip clip in game.GetComponent<AudioSource> ().played) {
-				lines.Add ("sound: " + clip.name);
-			}
-			game.GetComponent<AudioSource> ().played.Clear ();
+			AudioSource audio = game.GetComponent<AudioSource> ();
+			lines.AddRange (audio.played.ConvertAll (clip => "sound: " + clip.name));
+			audio.played.Clear ();
 		}
 		lines.AddRange (happened);
 		lines.AddRange (Application.opened.ConvertAll (url => "url: " + url));

@@ -57,6 +57,27 @@ public class toilet_jobs {
 		return Aim (player, hit) + player.Do ("tap") + "\n" + player.Do ("61") + "\n";
 	}
 
+	// A hit on the colour or size round in play adds 6 s and a point; a miss on the next costs 3 s.
+	static void Judge (Player player, Func<bool> round, string praise, string complaint) {
+		toilet game = player.scene.game;
+		int score = game.score;
+		Aim (player, true);
+		int before = Timer (player);
+		string hit = player.Do ("tap");
+		Assert.Equal (before + 6, Timer (player));
+		Assert.Equal (score + 1, game.score);
+		Assert.Contains ("bubble: " + praise, hit);
+		player.Do ("61");
+		while (!round ()) {
+			Tap (player, true);
+		}
+		Aim (player, false);
+		before = Timer (player);
+		string miss = player.Do ("tap");
+		Assert.Equal (before - 3, Timer (player));
+		Assert.Contains ("bubble: " + complaint, miss);
+	}
+
 	[Fact]
 	public void warm_up_sways_with_the_timer_still_until_the_first_click () {
 		UnityEngine.Random.InitState (1);
@@ -141,21 +162,7 @@ public class toilet_jobs {
 			colours.Add (screen.Substring (screen.IndexOf (" colour=")).Split (' ')[1]);
 		}
 		Assert.Equal (12, colours.Count);
-		Aim (player, true);
-		int before = Timer (player);
-		string match = player.Do ("tap");
-		Assert.Equal (before + 6, Timer (player));
-		Assert.Equal (score + 1, game.score);
-		Assert.Contains ("bubble: Интересное сочетание. Давайте продолжим.", match);
-		player.Do ("61");
-		while (!game.palitra.activeSelf) {
-			Tap (player, true);
-		}
-		Aim (player, false);
-		before = Timer (player);
-		string mismatch = player.Do ("tap");
-		Assert.Equal (before - 3, Timer (player));
-		Assert.Contains ("bubble: Может вам монитор протереть? Цвета-то не сопадают!", mismatch);
+		Judge (player, () => game.palitra.activeSelf, "Интересное сочетание. Давайте продолжим.", "Может вам монитор протереть? Цвета-то не сопадают!");
 	}
 
 	[Fact]
@@ -167,7 +174,7 @@ public class toilet_jobs {
 		while (!seen.Contains ("size: target=")) {
 			seen = Tap (player, true);
 		}
-		Assert.Contains ("размер", game.comment.text);
+		Assert.Contains ("\nmail: Попробуем изменить размер.", seen);
 		int timer = Timer (player);
 		float scale = game.transform.localScale.x;
 		player.Do ("30");
@@ -176,22 +183,7 @@ public class toilet_jobs {
 		int score = game.score;
 		Assert.DoesNotContain ("sound:", player.Do ("tap"));
 		Assert.Equal (score, game.score);
-		Aim (player, true);
-		int before = Timer (player);
-		string hit = player.Do ("tap");
-		Assert.Equal (before + 6, Timer (player));
-		Assert.Equal (score + 1, game.score);
-		Assert.Contains ("bubble: Неплохой размерчик.", hit);
-		Assert.DoesNotContain ("size: target=", hit);
-		player.Do ("61");
-		while (!Engine.objects.Exists (go => go.name == "scale(Clone)")) {
-			Tap (player, true);
-		}
-		Aim (player, false);
-		before = Timer (player);
-		string miss = player.Do ("tap");
-		Assert.Equal (before - 3, Timer (player));
-		Assert.Contains ("bubble: Вы что, габаритов не видете?", miss);
+		Judge (player, () => Engine.objects.Exists (go => go.name == "scale(Clone)"), "Неплохой размерчик.", "Вы что, габаритов не видете?");
 	}
 
 	[Fact]

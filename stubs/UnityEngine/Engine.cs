@@ -65,8 +65,9 @@ namespace UnityEngine {
 				destroys.Remove (due);
 				Kill (due.obj);
 			}
-			Click (Input.mouse_position, null);
 			Input.mouse_down = false;
+			EventSystem.current.currentSelectedGameObject = null;
+			EventSystem.current.pointer_over = false;
 			if (next_scene != null) {
 				Load (next_scene);
 			}
