@@ -39,9 +39,9 @@ namespace UnityEngine {
 		public static void Frame () {
 			time += Time.deltaTime;
 			List<MonoBehaviour> live = new List<MonoBehaviour> ();
-			foreach (GameObject go in objects.ToArray ()) {
+			foreach (GameObject go in objects.FindAll (go => go.activeSelf)) {
 				foreach (Component c in go.components) {
-					if (go.activeSelf && c is MonoBehaviour b) {
+					if (c is MonoBehaviour b) {
 						live.Add (b);
 					}
 				}
