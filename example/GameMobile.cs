@@ -40,12 +40,8 @@ public class GameMobile {
 		game.disco_pref = Engine.Prefab (Passing ("disco", 4f));
 		game.statue_pref = Engine.Prefab (Passing ("statue", 4f));
 		game.scale_pref = Engine.Prefab (new GameObject ("scale"));
-		game.gd_msg = Passing ("gd_msg", 1f);
-		Label ("text", game.gd_msg.transform, "");
-		Engine.Prefab (game.gd_msg);
-		game.bd_msg = Passing ("bd_msg", 1f);
-		Label ("text", game.bd_msg.transform, "");
-		Engine.Prefab (game.bd_msg);
+		game.gd_msg = Bubble ("gd_msg");
+		game.bd_msg = Bubble ("bd_msg");
 
 		game.score_text = Label ("score", canvas.transform, "0");
 		game.timer = Label ("timer", canvas.transform, "30");
@@ -112,6 +108,12 @@ public class GameMobile {
 		GameObject go = new GameObject (name);
 		go.AddComponent<destroy_time> ().life = life;
 		return go;
+	}
+	// A message bubble prefab: its text in a child, gone a second after it shows.
+	static GameObject Bubble (string name) {
+		GameObject go = Passing (name, 1f);
+		Label ("text", go.transform, "");
+		return Engine.Prefab (go);
 	}
 	GameObject Button (string name, Transform parent, float x, float y, Action click) {
 		GameObject go = Place (name, parent, x, y);

@@ -32,14 +32,15 @@ public class Player {
 	// A number runs that many frames; tap clicks the game; a button's name clicks that button.
 	public string Do (string command) {
 		int frames;
+		(GameObject button, Action click) pressed;
 		if (int.TryParse (command, out frames)) {
 			Run (frames);
 		} else if (command == "tap") {
 			Engine.Click (new Vector3 (360f, 635f, 0f), null);
 			Run (1);
-		} else if (scene.buttons.ContainsKey (command) && Shown (scene.buttons[command].button)) {
-			Engine.Click (scene.buttons[command].button.transform.position, scene.buttons[command].button);
-			scene.buttons[command].click ();
+		} else if (scene.buttons.TryGetValue (command, out pressed) && Shown (pressed.button)) {
+			Engine.Click (pressed.button.transform.position, pressed.button);
+			pressed.click ();
 			Run (1);
 		} else {
 			return "not on screen: " + command;
