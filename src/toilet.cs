@@ -228,7 +228,7 @@ public class toilet : MonoBehaviour {
 					move = false;
 					mail.SetActive (true);
 					if (!is_pipe) {
-						pipe = Instantiate (pipe_pref, new Vector3 (pos_pipe_x, 2.58f, -2.71f), Quaternion.identity) as GameObject;
+						pipe = Instantiate (pipe_pref, new Vector3 (pos_pipe_x, 2.58f, -2.71f), Quaternion.identity);
 						pos_pipe = pipe.transform.position;
 						pos_pipe_x_prev = pipe.transform.position.x;
 						is_pipe = true;
@@ -268,7 +268,7 @@ public class toilet : MonoBehaviour {
 						// The statue check below gets its own roll if the disco did not fire.
 						g = Random.Range (0, 500);
 						if (g == 499) {
-							disco = Instantiate (disco_pref, new Vector3 (0f, 0f, 0f), Quaternion.identity) as GameObject;
+							disco = Instantiate (disco_pref, new Vector3 (0f, 0f, 0f), Quaternion.identity);
 							disco_run = true;
 							random_run = false;
 							if (skype_run) {
@@ -292,7 +292,7 @@ public class toilet : MonoBehaviour {
 						g = Random.Range (0, 500);
 						if (g == 499) {
 							// The statue lands at a random x between the two statue markers.
-							statue = Instantiate (statue_pref, new Vector3 (Random.Range (left_statue.transform.position.x, right_statue.transform.position.x), 3, -0.98f), Quaternion.identity) as GameObject;
+							statue = Instantiate (statue_pref, new Vector3 (Random.Range (left_statue.transform.position.x, right_statue.transform.position.x), 3, -0.98f), Quaternion.identity);
 							statue_run = true;
 							random_run = false;
 							if (skype_run) {
@@ -312,7 +312,7 @@ public class toilet : MonoBehaviour {
 					// starts the round.
 					if (!init) {
 						if (!is_pipe) {
-							pipe = Instantiate (pipe_pref, new Vector3 (pos_pipe_x, 2.58f, -2.71f), Quaternion.identity) as GameObject;
+							pipe = Instantiate (pipe_pref, new Vector3 (pos_pipe_x, 2.58f, -2.71f), Quaternion.identity);
 							pos_pipe = pipe.transform.position;
 							pos_pipe_x_prev = pipe.transform.position.x;
 							is_pipe = true;
@@ -475,7 +475,7 @@ public class toilet : MonoBehaviour {
 						if (!c_active && !scale_start) {
 							if (!is_pipe) {
 								Destroy (pipe);
-								pipe = Instantiate (pipe_pref, new Vector3 (pos_pipe_x, 2.58f, -2.71f), Quaternion.identity) as GameObject;
+								pipe = Instantiate (pipe_pref, new Vector3 (pos_pipe_x, 2.58f, -2.71f), Quaternion.identity);
 								if (c_active_init) {
 									p_render = pipe.GetComponent<Renderer> ();
 									p_render.material.mainTexture = color_textures [i];
@@ -526,13 +526,13 @@ public class toilet : MonoBehaviour {
 										mail.SetActive (false);
 									} else if (j == i) {
 										Add_time ();
-										bonus = Instantiate (gd_msg, new Vector3 (300, 800, 0), Quaternion.identity) as GameObject;
+										bonus = Instantiate (gd_msg, new Vector3 (300, 800, 0), Quaternion.identity);
 										bonus.transform.parent = canvas.transform;
 										msg_txt = bonus.GetComponentInChildren<Text> ();
 										msg_txt.text = "Интересное сочетание. Давайте продолжим.";
 									} else {
 										Rem_time ();
-										bonus = Instantiate (bd_msg, new Vector3 (300, 800, 0), Quaternion.identity) as GameObject;
+										bonus = Instantiate (bd_msg, new Vector3 (300, 800, 0), Quaternion.identity);
 										bonus.transform.parent = canvas.transform;
 										msg_txt = bonus.GetComponentInChildren<Text> ();
 										msg_txt.text = "Может вам монитор протереть? Цвета-то не сопадают!";
@@ -546,13 +546,13 @@ public class toilet : MonoBehaviour {
 										// and target 0.9 accepts 0.85 to 0.95.
 										if (transform.localScale.x <= scale_factor + 0.05f * sounds.hrd && transform.localScale.x >= scale_factor - 0.05f * sounds.hrd) {
 											Add_time ();
-											bonus = Instantiate (gd_msg, new Vector3 (300, 800, 0), Quaternion.identity) as GameObject;
+											bonus = Instantiate (gd_msg, new Vector3 (300, 800, 0), Quaternion.identity);
 											bonus.transform.parent = canvas.transform;
 											msg_txt = bonus.GetComponentInChildren<Text> ();
 											msg_txt.text = "Неплохой размерчик.";
 										} else {
 											Rem_time ();
-											bonus = Instantiate (bd_msg, new Vector3 (300, 800, 0), Quaternion.identity) as GameObject;
+											bonus = Instantiate (bd_msg, new Vector3 (300, 800, 0), Quaternion.identity);
 											bonus.transform.parent = canvas.transform;
 											msg_txt = bonus.GetComponentInChildren<Text> ();
 											msg_txt.text = "Вы что, габаритов не видете?";
@@ -569,7 +569,7 @@ public class toilet : MonoBehaviour {
 										// pipe.
 										if (x == Random.Range (1, 5) && score >= 2) {
 											if (!color_init) {sounds.Msg();}
-											bonus = Instantiate (gd_msg, new Vector3 (300, 800, 0), Quaternion.identity) as GameObject;
+											bonus = Instantiate (gd_msg, new Vector3 (300, 800, 0), Quaternion.identity);
 											bonus.transform.parent = canvas.transform;
 											msg_txt = bonus.GetComponentInChildren<Text> ();
 											msg_txt.text = "Попробуйте поиграть с цветом.";
@@ -578,7 +578,7 @@ public class toilet : MonoBehaviour {
 											c_change = false;
 										} else if (Random.Range (1, 5) == 1 && score >= 4) {
 											if (!scale_init) {sounds.Msg();}
-											bonus = Instantiate (gd_msg, new Vector3 (300, 800, 0), Quaternion.identity) as GameObject;
+											bonus = Instantiate (gd_msg, new Vector3 (300, 800, 0), Quaternion.identity);
 											bonus.transform.parent = canvas.transform;
 											msg_txt = bonus.GetComponentInChildren<Text> ();
 											msg_txt.text = "Попробуйте поиграть с размером.";
@@ -588,7 +588,7 @@ public class toilet : MonoBehaviour {
 											// rounds in a row never ask for nearly the same size.
 											scale_factor = Random.Range (0.7f, 1.2f);
 											if (Mathf.Abs (scale_factor - scale_factor_prev) <= 0.1f) { scale_factor = scale_factor + 0.1f; }
-											scale = Instantiate (scale_pref, transform.position, Quaternion.identity) as GameObject;
+											scale = Instantiate (scale_pref, transform.position, Quaternion.identity);
 											scale.transform.Rotate (new Vector3 (-90, 0, 0));
 											scale.transform.localScale = new Vector3 (scale_factor, scale_factor, scale_factor);
 											scale_factor_prev = scale_factor;
@@ -610,7 +610,7 @@ public class toilet : MonoBehaviour {
 
 											}
 
-											bonus = Instantiate (gd_msg, new Vector3 (300, 800, 0), Quaternion.identity) as GameObject;
+											bonus = Instantiate (gd_msg, new Vector3 (300, 800, 0), Quaternion.identity);
 											bonus.transform.parent = canvas.transform;
 											msg_txt = bonus.GetComponentInChildren<Text> ();
 											// The range 0..19 covers good_txt. The bad_txt pick
@@ -632,7 +632,7 @@ public class toilet : MonoBehaviour {
 											}
 										}
 
-										bonus = Instantiate (bd_msg, new Vector3 (300, 800, 0), Quaternion.identity) as GameObject;
+										bonus = Instantiate (bd_msg, new Vector3 (300, 800, 0), Quaternion.identity);
 										bonus.transform.parent = canvas.transform;
 										msg_txt = bonus.GetComponentInChildren<Text> ();
 										msg_txt.text = bad_txt [Random.Range (0, 21)];
