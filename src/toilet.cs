@@ -562,12 +562,11 @@ public class toilet : MonoBehaviour {
 									// Position hit tolerance is ±0.2 × hrd around the pipe's x.
 									if (transform.position.x <= pipe.transform.position.x + 0.2f * sounds.hrd && transform.position.x >= pipe.transform.position.x - 0.2f * sounds.hrd) {
 										Add_time ();
-										int x = 1;
 										// Roughly 1 in 4 hits from score 2 on start colour play.
 										// Otherwise, roughly 1 in 4 of the remaining hits from
 										// score 4 on start size play. The other hits move the
 										// pipe.
-										if (x == Random.Range (1, 5) && score >= 2) {
+										if (Random.Range (1, 5) == 1 && score >= 2) {
 											if (!color_init) {sounds.Msg();}
 											bonus = Instantiate (gd_msg, new Vector3 (300, 800, 0), Quaternion.identity);
 											bonus.transform.parent = canvas.transform;
